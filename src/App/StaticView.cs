@@ -1,0 +1,9 @@
+namespace App;
+
+public static class StaticView
+{
+
+    public static Task<string> GetHomeAsync()=>
+    new StaticHtmlProvider().GetFileAsync("home.html");
+
+}
