@@ -14,7 +14,7 @@ namespace WebServer
         {
             Thread myListen_Thread = new Thread(socket_listen);
             myListen_Thread.IsBackground = false;
-            myListen_Thread.Start();
+            myListen_Thread.Start(args.Length > 0 ? args[0] : "192.168");
         }
 
         private static void socket_listen(Object obj)
@@ -23,7 +23,7 @@ namespace WebServer
             int port = 3000;
             IPAddress[] ipAddress = Dns.GetHostAddresses(Dns.GetHostName());
             IPAddress ip = null;
-            string temp = "192.168";                              //!!!build your server address
+            string temp = (string)obj;                            //address prefix to bind: the first argument
             for (int i = 0; i < ipAddress.GetLength(0); i++)
             {
                 ip = (System.Net.IPAddress)ipAddress.GetValue(i);
@@ -230,18 +230,18 @@ namespace WebServer
                 {
                     //响应请求（静态文件）
                     string url = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-                    string webroot = Path.GetFullPath(url + "html\\");
+                    string webroot = Path.GetFullPath(url + "html/");
                     int doti;
                     //假如请求为根目录
                     if (string.Compare(HttpProcess.hpr.url, "/") == 0)
                     {
-                        url += "html\\index.html";
+                        url += "html/index.html";
                         HttpProcess.hpr.type = "html";
                     }
                     else
                     {
-                        url = url + "html\\" + HttpProcess.hpr.url.Substring(1);
-                        url = url.Replace('/', '\\');
+                        url = url + "html/" + HttpProcess.hpr.url.Substring(1);
+                        url = url.Replace('/', Path.DirectorySeparatorChar);
                         doti = url.LastIndexOf('.');
                         HttpProcess.hpr.type = url.Substring(doti + 1);
                     }

@@ -65,3 +65,8 @@ public class EntityServiceProcess:ProgramProcess
 {
     public EntityServiceProcess():base("EntityService.dll","","Application started"){}
 }
+
+public class WebServerProcess:ProgramProcess
+{
+    public WebServerProcess():base("WebServer.dll","127.0.0.1","Server Binding at "){}
+}
