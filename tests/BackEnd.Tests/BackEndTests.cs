@@ -28,6 +28,21 @@ public class BackEndTests:IClassFixture<WebApplicationFactory<Program>>
     }
 
     [Fact]
+    public async Task ServesSwaggerUiAndDocumentListingTheApiRoutes()
+    {
+        HttpResponseMessage document=await client.GetAsync("/swagger/v1/swagger.json");
+        HttpResponseMessage ui=await client.GetAsync("/");
+
+        Assert.Equal(HttpStatusCode.OK,document.StatusCode);
+        string json=await document.Content.ReadAsStringAsync();
+        Assert.Contains("\"/api/user\"",json);
+        Assert.Contains("\"/api/sale\"",json);
+        Assert.Contains("\"/api/shipping-tag\"",json);
+        Assert.Equal(HttpStatusCode.OK,ui.StatusCode);
+        Assert.Contains("<title>Swagger UI</title>",await ui.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task UnreachableEntityServiceAnswers500WithJsonMessage()
     {
         HttpResponseMessage response=await client.GetAsync("/api/user?id=x");
