@@ -18,6 +18,7 @@ public class BackEndTests:IClassFixture<WebApplicationFactory<Program>>
     [Theory]
     [InlineData("/home","<title>Home</title>")]
     [InlineData("/dashboard","<title>Dashboard</title>")]
+    [InlineData("/","<title>Swagger UI</title>")]
     public async Task ServesView(string path,string title)
     {
         HttpResponseMessage response=await client.GetAsync(path);
@@ -28,18 +29,15 @@ public class BackEndTests:IClassFixture<WebApplicationFactory<Program>>
     }
 
     [Fact]
-    public async Task ServesSwaggerUiAndDocumentListingTheApiRoutes()
+    public async Task SwaggerDocumentListsTheApiRoutes()
     {
         HttpResponseMessage document=await client.GetAsync("/swagger/v1/swagger.json");
-        HttpResponseMessage ui=await client.GetAsync("/");
 
         Assert.Equal(HttpStatusCode.OK,document.StatusCode);
         string json=await document.Content.ReadAsStringAsync();
         Assert.Contains("\"/api/user\"",json);
         Assert.Contains("\"/api/sale\"",json);
         Assert.Contains("\"/api/shipping-tag\"",json);
-        Assert.Equal(HttpStatusCode.OK,ui.StatusCode);
-        Assert.Contains("<title>Swagger UI</title>",await ui.Content.ReadAsStringAsync());
     }
 
     [Fact]
