@@ -62,6 +62,8 @@ namespace WebServer
             {
                 string stringdata = "";
                 byte[] bytedata = new byte[2000];
+                char[] chardata = new char[Encoding.UTF8.GetMaxCharCount(bytedata.Length)];
+                Decoder decoder = Encoding.UTF8.GetDecoder();
                 int recv;
 
                 HTTPServer.HttpProcess HttpProcess = new HTTPServer.HttpProcess();
@@ -73,11 +75,11 @@ namespace WebServer
                 {
                     //接收一个TCP数据块
                     recv = basicSocket.Receive(bytedata, bytedata.Length, SocketFlags.None);
-                    stringdata = Encoding.UTF8.GetString(bytedata, 0, recv);
+                    stringdata = new string(chardata, 0, decoder.GetChars(bytedata, 0, recv, chardata, 0));
                     Console.WriteLine(stringdata);
                     //对数据块的HTTP进行解析，其结果在HttpProcess.bs中
                     http_engine(stringdata, recv, HttpProcess);
-                } while (HttpProcess.updata_status);
+                } while (HttpProcess.updata_status && recv > 0);
 
                 //socket发送，由于不使用流式HTTP传输，所以以下字节流里包括HTTP头部
                 basicSocket.Send(HttpProcess.bs, HttpProcess.bs.Length, SocketFlags.None);
@@ -153,8 +155,9 @@ namespace WebServer
                 //~~~if use UTF8.....
                 HttpProcess.recv_len = HttpProcess.recv_len + (Encoding.UTF8.GetBytes(str)).Length;
             }
+            HttpProcess.body += str;
 
-            if (HttpProcess.recv_len == HttpProcess.total_len)
+            if (HttpProcess.recv_len >= HttpProcess.total_len)
             {
                 HttpProcess.updata_status = false;
             }
@@ -168,6 +171,7 @@ namespace WebServer
                 {
                     case "aspapply":
                         {
+                            str = WebUtility.HtmlEncode(HttpProcess.body);
                             bstr = create_correct_head(HttpProcess, (Encoding.UTF8.GetBytes(str)).Length);
                             bstr += str;
                             break;
@@ -219,7 +223,7 @@ namespace WebServer
                 //base64解码
                 string base64str = Encoding.UTF8.GetString(Convert.FromBase64String(b64str));
                 //判断验证信息  PASSWORD AUTH
-                if (!string.Equals(base64str,"admin:admin"))
+                if (!string.Equals(base64str,Environment.GetEnvironmentVariable("WEBSERVER_CREDENTIALS") ?? "admin:admin"))
                 {
                     bstr = HTTPServer.http_need_auth_head + HTTPServer.http_need_auth_html;
                     bs = new byte[bstr.Length];

@@ -20,6 +20,7 @@ namespace WebServer
        {
            public HttpPrase hpr;
            public byte[] bs;
+           public string body;
            public int recv_len;
            public int total_len;
            public bool updata_status;
