@@ -33,7 +33,7 @@ namespace WebServer
             IPEndPoint ipe = new IPEndPoint(ip, port);
             try
             {
-                serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                serverSocket = new Socket(ip.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
                 serverSocket.Bind(ipe);
                 serverSocket.Listen(100);
                 Console.WriteLine("Server Binding at " + ip + ":" + port + "...");
@@ -292,7 +292,7 @@ namespace WebServer
                 }
                 catch
                 {
-                    //并没有加入到Bytebyte！
+                    HttpProcess.bs = Encoding.UTF8.GetBytes(HTTPServer.HTTP_NoFound_Start + HTTPServer.HTTP_ERROR_Head + HTTPServer.HTTP_NoFound_HTML);
                     Console.WriteLine("文件已打开");
                 }
             }
