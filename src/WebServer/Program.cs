@@ -183,7 +183,6 @@ namespace WebServer
                             break;
                         }
                 }
-                bs = new byte[bstr.Length];
                 //~~~if use UTF8.....
                 bs = (Encoding.UTF8.GetBytes(bstr));
                 Console.WriteLine(bstr);
@@ -204,14 +203,12 @@ namespace WebServer
             {
                 //400
                 bstr = HTTPServer.HTTP_BadRequest_Start + HTTPServer.HTTP_ERROR_Head + HTTPServer.HTTP_BadRequest_HTML;
-                bs = new byte[bstr.Length];
                 bs = Encoding.UTF8.GetBytes(bstr);
                 HttpProcess.bs = bs;
             }
             else if (poi == -1)
             {
                 bstr = HTTPServer.http_need_auth_head + HTTPServer.http_need_auth_html;
-                bs = new byte[bstr.Length];
                 bs = Encoding.UTF8.GetBytes(bstr);
                 HttpProcess.bs = bs;
 
@@ -226,7 +223,6 @@ namespace WebServer
                 if (!string.Equals(base64str,Environment.GetEnvironmentVariable("WEBSERVER_CREDENTIALS") ?? "admin:admin"))
                 {
                     bstr = HTTPServer.http_need_auth_head + HTTPServer.http_need_auth_html;
-                    bs = new byte[bstr.Length];
                     bs = Encoding.UTF8.GetBytes(bstr);
                     HttpProcess.bs = bs;
                 }
@@ -281,8 +277,7 @@ namespace WebServer
                         fs.Close();
                         //HTTP流头部，此时已经不发送发送信道了
                         bstr = create_correct_head(HttpProcess, fsize);
-                        byte[] bs = new byte[bstr.Length];
-                        bs = Encoding.UTF8.GetBytes(bstr);
+                        byte[] bs = Encoding.UTF8.GetBytes(bstr);
                         byte[] dest = new byte[bs.Length + TotalBytes.Length];
                         Buffer.BlockCopy(bs, 0, dest, 0, bs.Length);
                         Buffer.BlockCopy(TotalBytes, 0, dest, bs.Length, TotalBytes.Length);
@@ -300,8 +295,7 @@ namespace WebServer
             {
                 //找不到文件
                 bstr = HTTPServer.HTTP_NoFound_Start + HTTPServer.HTTP_ERROR_Head + HTTPServer.HTTP_NoFound_HTML;
-                byte[] bs = new byte[bstr.Length];
-                bs = Encoding.UTF8.GetBytes(bstr);
+                byte[] bs = Encoding.UTF8.GetBytes(bstr);
                 HttpProcess.bs = bs;
             }
 
