@@ -23,11 +23,11 @@ namespace WebServer
             int port = 3000;
             IPAddress[] ipAddress = Dns.GetHostAddresses(Dns.GetHostName());
             IPAddress ip = null;
-            string temp = (string)obj;                            //address prefix to bind: the first argument
+            string address_prefix = (string)obj;                  //the first argument
             for (int i = 0; i < ipAddress.GetLength(0); i++)
             {
                 ip = (System.Net.IPAddress)ipAddress.GetValue(i);
-                if (ip.ToString().StartsWith(temp, StringComparison.Ordinal))
+                if (ip.ToString().StartsWith(address_prefix, StringComparison.Ordinal))
                     break;
             }
             IPEndPoint ipe = new IPEndPoint(ip, port);
@@ -218,9 +218,9 @@ namespace WebServer
                 //获取base64编码
                 string b64str = str.Substring(poi, str.Substring(poi).IndexOf("\r\n")).Substring("Authorization: Basic ".Length);
                 //base64解码
-                string base64str = Encoding.UTF8.GetString(Convert.FromBase64String(b64str));
+                string credentials = Encoding.UTF8.GetString(Convert.FromBase64String(b64str));
                 //判断验证信息  PASSWORD AUTH
-                if (!string.Equals(base64str,Environment.GetEnvironmentVariable("WEBSERVER_CREDENTIALS") ?? "admin:admin"))
+                if (!string.Equals(credentials,Environment.GetEnvironmentVariable("WEBSERVER_CREDENTIALS") ?? "admin:admin"))
                 {
                     bstr = HTTPServer.http_need_auth_head + HTTPServer.http_need_auth_html;
                     bs = Encoding.UTF8.GetBytes(bstr);
